@@ -220,7 +220,7 @@ namespace UnityEngine
         private readonly string className;
         private readonly List<string> calls = new List<string>();
 
-        public AndroidJavaObject(string className, params object[] args) { this.className = className; }
+        public AndroidJavaObject(string className) { this.className = className; }
 
         public T Call<T>(string methodName, params object[] args)
         {

@@ -267,11 +267,8 @@ namespace UnityEngine
         /// </summary>
         public static void Reset()
         {
-            foreach (GameObject o in Objects.ToList())
-            {
-                Destroy(o);
-            }
             Kept.Clear();
+            DestroyScene();
             Routines.Clear();
             SceneManager.Loads.Clear();
             SceneManager.ActiveIndex = 0;
@@ -290,21 +287,28 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Every object not kept by DontDestroyOnLoad goes, the scene's builder makes the new
-        /// objects, then Awake runs on them.
+        /// The old scene goes, the scene's builder makes the new objects, then Awake runs on them.
         /// </summary>
         private static void Activate(int buildIndex)
         {
-            foreach (GameObject o in Objects.Where(o => !Kept.Contains(o)).ToList())
-            {
-                Destroy(o);
-            }
+            DestroyScene();
             int First = Objects.Count;
             SceneManager.Builders[buildIndex]();
             SceneManager.ActiveIndex = buildIndex;
             foreach (Component c in Objects.Skip(First).SelectMany(o => o.components).ToList())
             {
                 if (c.gameObject) Send(c, "Awake");
+            }
+        }
+
+        /// <summary>
+        /// Every object not kept by DontDestroyOnLoad goes.
+        /// </summary>
+        private static void DestroyScene()
+        {
+            foreach (GameObject o in Objects.Where(o => !Kept.Contains(o)).ToList())
+            {
+                Destroy(o);
             }
         }
 
@@ -320,7 +324,7 @@ namespace UnityEngine
                 SceneManager.Loads.Remove(Load);
                 Activate(Load.sceneBuildIndex);
             }
-            foreach (Component c in Live().Where(c => !c.started).ToList())
+            foreach (Component c in Live().Where(c => !c.started))
             {
                 c.started = true;
                 Send(c, "Start");

@@ -30,6 +30,9 @@ public class AudioManager : MonoBehaviour
         }
         else
         {
+            // Destroy waits for the frame's end; hidden now, this copy is never what
+            // GameObject.Find("AudioManager") returns.
+            gameObject.SetActive(false);
             Destroy(gameObject);
         }
 

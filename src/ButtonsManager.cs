@@ -88,7 +88,6 @@ public class ButtonsManager : MonoBehaviour
 
     public void ResumeButton()
     {
-        AudioManagerGO.GetComponent<AudioManager>().CallSound(0);
         TogglePauseButton();
     }
 

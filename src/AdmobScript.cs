@@ -29,8 +29,8 @@ public class AdmobScript : MonoBehaviour {
 
     private void RequestInterstitial()
     {
-        string RewardedAdId = "YOUR_INTERSTITIAL_AD_UNIT_ID"; //Main Key Insterstitial
-        interstitial = new InterstitialAd(RewardedAdId);
+        string InterstitialAdId = "YOUR_INTERSTITIAL_AD_UNIT_ID"; //Main Key Insterstitial
+        interstitial = new InterstitialAd(InterstitialAdId);
         AdRequest request = new AdRequest.Builder().Build();
         interstitial.LoadAd(request);
     }

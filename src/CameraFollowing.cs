@@ -14,8 +14,8 @@ public class CameraFollowing : MonoBehaviour {
         {
             // Keeps x at 0 and z at -10, 2 units below the ball; Lerp with CameraSpeed × deltaTime
             // eases the camera toward that point.
-            Vector3 Direction = new Vector3(0f, Ball.transform.position.y - 2, -10);
-            transform.position = Vector3.Lerp(transform.position, Direction, CameraSpeed * Time.deltaTime);
+            Vector3 TargetPosition = new Vector3(0f, Ball.transform.position.y - 2, -10);
+            transform.position = Vector3.Lerp(transform.position, TargetPosition, CameraSpeed * Time.deltaTime);
         }       
 	}
 }
